@@ -1,0 +1,4 @@
+namespace dalrimex.Comments.Persistence.DbContexts.Configuration;
+internal class _Namespace
+{
+}

@@ -1,0 +1,10 @@
+using Microsoft.EntityFrameworkCore;
+
+namespace dalrimex.Core.Base;
+public abstract class DbContextBase : DbContext
+{
+    protected DbContextBase(DbContextOptions options) : base(options)
+    {
+
+    }
+}
