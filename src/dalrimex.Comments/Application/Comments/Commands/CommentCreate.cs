@@ -8,13 +8,20 @@ using MediatR;
 namespace dalrimex.Comments.Application.Comments.Commands;
 public record CommentCreate(Guid UserId, Guid EntityId, string Message, string Email, string? Firstname, string? Lastname) : IRequest<Guid>;
 
-public class CommentCreateHandler(IMapper mapper, CommentDbContext db) : IRequestHandler<CommentCreate, Guid>
+public class CommentCreateHandler : IRequestHandler<CommentCreate, Guid>
 {
+    private readonly IMapper _mapper;
+    private readonly CommentDbContext _db;
+    public CommentCreateHandler(IMapper mapper, CommentDbContext db)
+    {
+        _mapper = mapper;
+        _db = db;
+    }
     public async Task<Guid> Handle(CommentCreate request, CancellationToken cancellationToken)
     {
-        var comment = mapper.Map<Comment>(request);
-        db.Comments.Add(comment);
-        await db.SaveChangesAsync(cancellationToken);
+        var comment = _mapper.Map<Comment>(request);
+        _db.Comments.Add(comment);
+        await _db.SaveChangesAsync(cancellationToken);
         return comment.Id;
     }
 }
