@@ -13,7 +13,7 @@ using Xunit;
 namespace dalrimex.Comments.Tests;
 public class CommentsTests
 {
-    private const string ConnectionString = "Host=localhost;Database=comments_test;Username=postgres;Password=postgres";
+    private const string ConnectionString = "Host=localhost;Database=comments_test;Username=postgres;Password=postgres;Timezone=Asia/Tokyo";
     private readonly IServiceProvider _provider;
 
     public CommentsTests()

@@ -22,7 +22,7 @@ public class Initial : Migration
                 user_id = table.Column<Guid>("uuid", nullable: false),
                 entity_id = table.Column<Guid>("uuid", nullable: false),
                 message = table.Column<string>("text", nullable: false),
-                date_time = table.Column<DateTime>("timestamp with time zone", nullable: false, defaultValueSql: "now() at time zone 'utc'"),
+                date_time = table.Column<DateTime>("timestamp with time zone", nullable: false, defaultValueSql: "now()"),
                 is_modified = table.Column<bool>("boolean", nullable: false),
                 email = table.Column<string>("text", nullable: false),
                 lastname = table.Column<string>("text", nullable: true),

@@ -53,7 +53,7 @@ internal class CommentConfiguration : IEntityTypeConfiguration<Comment>
 
         builder.Property(t => t.DateTime)
             .HasColumnName(Columns.DateTime)
-            .HasDefaultValueSql("now() at time zone 'utc'")
+            .HasDefaultValueSql("now()")
             .IsRequired();
 
         builder.Property(t => t.IsModified)
